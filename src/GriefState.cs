@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public enum GriefState
+{
+	Calm,
+	Cautious,
+	Upset,
+	Fetal,
+}

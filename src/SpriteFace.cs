@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class SpriteFace : MonoBehaviour
+{
+    public UnityEngine.Transform target;
+
+    public virtual void Start()
+    {
+        // The camera is looked up only once, so a camera spawned or swapped later is not followed.
+        this.target = UnityEngine.GameObject.FindGameObjectWithTag("camera1").transform;
+    }
+
+    public virtual void Update()
+    {
+        this.transform.LookAt(this.target);
+    }
+
+    public virtual void Main()
+    {
+    }
+}
