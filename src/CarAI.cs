@@ -41,7 +41,7 @@ public class CarAI : UnityEngine.MonoBehaviour
         turnTimer = startTurnTime;
 
         //PROCEDURE FOR RANDOM CAR START FACING
-        startRotation = UnityEngine.Random.Range(0, 3);
+        startRotation = UnityEngine.Random.Range(0, 4);
         if (startRotation == 1)
         {
             UnityEngine.Vector3 angles = transform.eulerAngles;

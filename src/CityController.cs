@@ -106,6 +106,7 @@ public class CityController : UnityEngine.MonoBehaviour
 	{
 		((TickerControlV2) ((UnityEngine.GameObject) UnityEngine.GameObject.FindGameObjectWithTag("camera1")).GetComponent(typeof(TickerControlV2))).MakeRectangles();
 		((CityController) ((UnityEngine.GameObject) UnityEngine.GameObject.FindGameObjectWithTag("camera1")).GetComponent(typeof(CityController))).CalculateRectangles();
+		StartCoroutine_Auto(this.CountCitizens());
 		// Doubles the volume of every AudioSource existing at this moment; sources added later,
 		// such as those created in BuildingStats.Awake, are untouched.
 		UnityEngine.AudioSource[] audios = (UnityEngine.AudioSource[]) (System.Object) UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.AudioSource)) as UnityEngine.AudioSource[];

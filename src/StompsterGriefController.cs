@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public enum GriefState { Calm, Cautious, Upset, Fetal }
-
 [System.Serializable]
 public class StompsterGriefController : MonoBehaviour {
 

@@ -1,0 +1,4 @@
+using UnityEngine;
+using Xunit;
+
+public class Placeholder { [Fact] public void Builds() => Scenes.Load("Credit"); }
