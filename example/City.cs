@@ -119,7 +119,7 @@ public static partial class Scenes
         beamScript.beamVolumeParticles = Make("BeamVolume", 0, 0, 0, beam).AddComponent<ParticleSystem>();
         foreach (var (x, z) in new[] { (10f, 26f), (-12f, 31f) })
         {
-            var ship = Make("Spaceship", x, 5.5f, z, layer: L("Ignore Raycast"));
+            var ship = Make("Spaceship", x, 4.5f, z, layer: L("Ignore Raycast"));
             Box(ship, 14, 12, 14, true).center = new Vector3(0, -5, 0);
             var saucer = Make("Saucer", 0, 0, 0, ship, "Spaceship", L("Ignore Raycast"));
             Box(saucer, 4, 1, 4);

@@ -53,12 +53,14 @@ public static class Program
         {
             string shows = cam.cullingMask == -1 ? "all layers"
                 : string.Join(", ", Host.Layers.Where(l => (cam.cullingMask & (1 << l.Value)) != 0).Select(l => l.Key));
-            Console.WriteLine("camera {0} on, shows {1}, viewport {2}", cam.name, shows, cam.rect);
+            Console.WriteLine("camera {0} on, shows {1}, viewport ({2:F2}, {3:F2}, {4:F2}, {5:F2})", cam.name, shows, cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height);
         }
         foreach (var (element, rect) in Host.GuiTextures())
             Console.WriteLine("guitexture {0} {1}", element.texture ? element.texture.name : "(none)", rect);
         foreach (var text in Host.Live().Select(g => g.GetComponent<GUIText>()).Where(t => t && t.text != ""))
             Console.WriteLine("guitext at {0}: {1}", text.transform.position, text.text.Replace("\n", " / "));
+        var sounds = Host.Live().Select(g => g.audio).Where(a => a && a.isPlaying);
+        Console.WriteLine("playing: {0}", string.Join(", ", sounds.Select(a => a.clip.name + (a.loop ? " (loop)" : "")).Distinct()));
         foreach (var (kind, rect, text) in Host.Drawn)
             Console.WriteLine("{0} {1} {2}", kind, rect, text.Replace("\n", " / "));
     }

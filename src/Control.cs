@@ -15,7 +15,12 @@ public class Control : MonoBehaviour
     /// <summary>
     /// Escape stays disabled while the start screen is shown; Scene1 re-enables it.
     /// </summary>
-    public virtual void Start() => Startscreen();
+    public virtual void Start()
+    {
+        // As in Credit, the time scale is reset: the city's end report leaves it at 0.
+        Time.timeScale = 1f;
+        Startscreen();
+    }
     public virtual void Update()
     {
         // Skipping jumps straight to the level Scene8 would load; the coroutines then stop with

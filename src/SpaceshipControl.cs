@@ -261,6 +261,8 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
             canShoot = true;
             ((PeopleAI)currTarget.GetComponent(typeof(PeopleAI))).Saved();
             UnityEngine.Object.Destroy(myBeam);
+            // Back to wandering, or Abduct would go on lifting the saved citizen.
+            spaceshipState = 0;
         }
         escaping = true;
         sparkParticles.enableEmission = true;

@@ -48,6 +48,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
+        internal bool prefab;
         public string tag = "Untagged";
         public int layer;
         public bool activeSelf { get; private set; } = true;
