@@ -82,7 +82,7 @@ namespace UnityEngine
         {
             float d = (float)(rad * 180 / Math.PI) % 360;
             if (d < 0) d += 360;
-            return d >= 359.9995f ? 0 : d;
+            return d >= 359.9995f ? 0 : d + 0f; // + 0 turns -0 into 0
         }
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
