@@ -258,7 +258,7 @@ public class City : Play
         Assert.True(laser.activeSelf);
         float turn = laser.transform.eulerAngles.y;
         Scenes.Frame();
-        Assert.NotEqual(turn, laser.transform.eulerAngles.y);
+        Assert.InRange(Mathf.Abs((laser.transform.eulerAngles.y - turn + 540) % 360 - 180), 1.9f, 3.1f);
         Wait(1);
         Assert.False(laser.activeSelf);
 
@@ -371,7 +371,9 @@ public class City : Play
         Assert.False(Monster.GetComponent<ThirdPersonController>().griefControl);
         Assert.True(Get<BreathControlV2>("Breath_V2").canShoot);
         Assert.Equal("camera1", Host.Cameras()[0].name);
-        Wait(5);
+        Wait(3.5f);
+        Assert.Equal(GriefState.Cautious, grief.state);
+        Wait(1.5f);
         Assert.Equal(GriefState.Calm, grief.state);
         Wait(0.6f);
         Assert.True(Drawn("GriefMeter_00"));

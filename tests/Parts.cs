@@ -46,6 +46,7 @@ public class Parts : Play
         Assert.Equal(3, ship.health);
         Wait(1.6f);
         Assert.Equal(2, ship.health);
+        Assert.InRange(breath.overload, 9.9f, 10.1f);
         Host.Held.Clear();
         Scenes.Frame();
         Assert.False(breath.breathStarted || rig.audio.isPlaying);
@@ -100,7 +101,7 @@ public class Parts : Play
         Hold("q");
         Assert.Equal("Pivot", walker.transform.parent.name);
         Wait(0.5f);
-        Assert.InRange(walker.transform.eulerAngles.y, 20, 30);
+        Assert.InRange(walker.transform.eulerAngles.y, 25, 26);
         Assert.Equal(1, Vector3.Distance(walker.transform.position, new Vector3(1, 2, 0)), 3);
         Wait(0.6f);
         Assert.Null(walker.transform.parent);
@@ -108,6 +109,8 @@ public class Parts : Play
         Assert.True(Get<AudioSource>("Footstep").isPlaying);
         Assert.NotEqual(new Vector3(0, 5, -5), Find("camera1").transform.position);
         Assert.Equal(control.leftFoot.transform, Find("Smoke(Clone)").transform.parent);
+        Wait(0.4f);
+        Assert.Equal(new Vector3(0, 5, -5), Find("camera1").transform.position);
 
         var from = walker.transform.position;
         Hold("w");
