@@ -37,7 +37,8 @@ public static class Program
                     break;
                 case "look":
                     foreach (var g in Host.Live())
-                        Console.WriteLine("  {0} at {1} heading {2:F0}", g.name, g.transform.position, g.transform.eulerAngles.y);
+                        Console.WriteLine("  {0} at {1} heading {2:F0}{3}", g.name, g.transform.position, g.transform.eulerAngles.y,
+                            g.renderer ? string.Format(" alpha {0:F2}", g.renderer.material.color.a) : "");
                     continue;
                 default: Console.WriteLine("? wait N | hold KEY[,KEY] [N] | mouse X Y | click X Y | look"); continue;
             }

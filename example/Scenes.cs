@@ -21,11 +21,13 @@ public static partial class Scenes
         else throw new ArgumentException("no scene " + name);
     }
 
-    /// <summary>One frame; a level asked for with LoadLevel is loaded after it.</summary>
+    /// <summary>One frame; a level asked for with LoadLevel is loaded after it and runs its first frame.</summary>
     public static void Frame()
     {
         Host.Frame();
-        if (Host.LevelToLoad != null) Load(Host.LevelToLoad);
+        if (Host.LevelToLoad == null) return;
+        Load(Host.LevelToLoad);
+        Host.Frame();
     }
 
     public static void Run(float seconds)
