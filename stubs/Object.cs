@@ -135,8 +135,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        public void StartCoroutine(IEnumerator routine) => Host.StartRoutine(this, routine);
-        public void StartCoroutine_Auto(IEnumerator routine) => Host.StartRoutine(this, routine);
+        public void StartCoroutine(IEnumerator routine) => Host.Resume(this, routine);
+        public void StartCoroutine_Auto(IEnumerator routine) => Host.Resume(this, routine);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
