@@ -54,24 +54,23 @@ public static partial class Scenes
                 Host.Assets["EndBars/endscreen_" + side + "_" + i.ToString("D2")] = Tex("endscreen_" + side + "_" + i.ToString("D2"));
         Host.Assets["reticuleTest"] = Tex("reticuleTest");
 
-        var smoke = Prefab("BuildingSmoke");
-        smoke.AddComponent<ParticleSystem>();
-        Box(smoke, 8, 3, 8, true);
-        smoke.AddComponent<ShakeBuildingControl>();
-        Host.Assets["BuildingSmoke"] = smoke;
-        Host.Assets["SmokePlume"] = Prefab("SmokePlume");
-        ((GameObject)Host.Assets["SmokePlume"]).AddComponent<ParticleSystem>();
-        Host.Assets["SmallRubble"] = Prefab("SmallRubble");
-        ((GameObject)Host.Assets["SmallRubble"]).AddComponent<MeshRenderer>();
-        var nuke = Prefab("Nuke");
+        Box(Asset("BuildingSmoke", typeof(ParticleSystem), typeof(ShakeBuildingControl)), 8, 3, 8, true);
+        Asset("SmokePlume", typeof(ParticleSystem));
+        Asset("SmallRubble", typeof(MeshRenderer));
+        var nuke = Asset("Nuke", typeof(SphereCollider), typeof(NuclearExplosionControl));
         nuke.tag = "Explosion";
-        var sphere = nuke.AddComponent<SphereCollider>();
-        sphere.isTrigger = true;
-        sphere.radius = 0;
-        nuke.AddComponent<NuclearExplosionControl>();
-        Host.Assets["Nuke"] = nuke;
-        Host.Assets["spaceshipExplosion"] = Prefab("spaceshipExplosion");
-        ((GameObject)Host.Assets["spaceshipExplosion"]).AddComponent<ParticleSystem>();
+        nuke.GetComponent<SphereCollider>().isTrigger = true;
+        nuke.GetComponent<SphereCollider>().radius = 0;
+        Asset("spaceshipExplosion", typeof(ParticleSystem));
+    }
+
+    // A prefab in the Resources folder, with its components.
+    static GameObject Asset(string name, params Type[] components)
+    {
+        var prefab = Prefab(name);
+        foreach (var component in components) prefab.AddComponent(component);
+        Host.Assets[name] = prefab;
+        return prefab;
     }
 
     public static AudioClip Clip(string name, float length) => new AudioClip { name = name, length = length };
