@@ -27,6 +27,7 @@ public class Blur : MonoBehaviour
             hiddenColor = this.gameObject.renderer.material.color;
 
             hiddenColor.a = hiddenAlpha;
+            this.alpha = hiddenAlpha;
 
             this.gameObject.renderer.material.color = hiddenColor;
         }

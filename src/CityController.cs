@@ -337,9 +337,9 @@ public class CityController : UnityEngine.MonoBehaviour
 			// if both are zero the result is NaN.
 			float ratio = (float) 10 * (stompSpaceRatio / (stompSpaceRatio + spaceshipSpaceRatio));
 			float spaceRatio = (float) 10 * (spaceshipSpaceRatio / (stompSpaceRatio + spaceshipSpaceRatio));
-			// Floor for the monster bar and ceiling clamped 0–10 for the ship bar, so 7.5 and 2.5
-			// load stomp_07 and ufo_03.
-			int stompInt = UnityEngine.Mathf.FloorToInt(ratio);
+			// Floor for the monster bar and ceiling for the ship bar, both clamped 0–10, so 7.5 and
+			// 2.5 load stomp_07 and ufo_03.
+			int stompInt = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.FloorToInt(ratio), 0, 10);
 			int ufoInt = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.CeilToInt(spaceRatio), 0, 10);
 			UnityEngine.Debug.Log(RuntimeServices.op_Addition("Stomp int is ", stompInt.ToString("D2")));
 			this.stompsterFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition("EndBars/endscreen_stomp_", stompInt.ToString("D2")), typeof(UnityEngine.Texture));

@@ -27,7 +27,7 @@ public class PeopleAI : UnityEngine.MonoBehaviour
 
         FindGround();
 
-        ((UnityEngine.AudioSource)GetComponent(typeof(UnityEngine.AudioSource))).pitch = 0.7f * UnityEngine.Random.Range(1, 2);
+        ((UnityEngine.AudioSource)GetComponent(typeof(UnityEngine.AudioSource))).pitch = 0.7f * UnityEngine.Random.Range(1.0f, 2.0f);
     }
 
     public virtual void Update()

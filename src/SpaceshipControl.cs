@@ -261,8 +261,9 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
             canShoot = true;
             ((PeopleAI)currTarget.GetComponent(typeof(PeopleAI))).Saved();
             UnityEngine.Object.Destroy(myBeam);
-            // Back to wandering, or Abduct would go on lifting the saved citizen.
+            // Back to wandering without a target, or Abduct would go on lifting the saved citizen.
             spaceshipState = 0;
+            currTarget = null;
         }
         escaping = true;
         sparkParticles.enableEmission = true;

@@ -72,9 +72,9 @@ public class StompsterWalkControl : MonoBehaviour {
 			case 1 :
 				transform.parent.Rotate(new Vector3(0,20*Time.deltaTime,0));
 				if(Input.GetKeyUp("q")) {
-					// Unparenting leaves the pivot object in the scene; a new one is created on
-					// every press.
+					// The pivot is destroyed on release; a new one is created on every press.
 					transform.parent = null;
+					Destroy(rotateObject);
 					locomotionState = 0;
 					AddLocalEulerZ(leftHip.transform, -30);
 					AddLocalEulerX(leftHip.transform, -(-30));
@@ -86,6 +86,7 @@ public class StompsterWalkControl : MonoBehaviour {
 				transform.parent.Rotate(new Vector3(0,-20*Time.deltaTime,0));
 				if(Input.GetKeyUp("e")) {
 					transform.parent = null;
+					Destroy(rotateObject);
 					locomotionState = 0;
 					AddLocalEulerZ(rightHip.transform, -30);
 					AddLocalEulerX(rightHip.transform, -30);

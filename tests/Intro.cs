@@ -101,6 +101,9 @@ public class Intro : Play
         Get<Blur>("6UFO").isBlur = false;
         Scenes.Frame();
         Assert.Equal(0, material.color.a);
+        Get<Blur>("6UFO").isBlur = true;
+        Scenes.Frame();
+        Assert.True(material.color.a > 0);
     }
 
     [Fact]

@@ -123,6 +123,7 @@ public class Rules : Play
         Wait(0.2f);
         ship.DamageShip();
         Assert.Equal(1, ship.health);
+        Assert.Equal("Spaceship", Get<TickerControlV2>("camera1").nextState);
         Wait(1.1f);
         ship.DamageShip();
         Scenes.Frame();
