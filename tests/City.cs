@@ -1,4 +1,4 @@
-// Jobs of the city scene, Alpha3: J5 to J17.
+// The city scene, Alpha3.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,7 +9,7 @@ public class City : Play
     static SpaceshipControl[] Ships => All<SpaceshipControl>().OrderBy(s => s.transform.position.x).ToArray();
 
     [Fact]
-    public void J5_WalkRunTurnAndNoControlDuringGrief()
+    public void WalkRunTurnAndNoControlDuringGrief()
     {
         Load("Alpha3");
         var body = Monster.transform;
@@ -37,7 +37,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J6_AFootMeetingTheGroundWhileMovingStomps()
+    public void AFootMeetingTheGroundWhileMovingStomps()
     {
         Load("Alpha3");
         var foot = Find("stompster_footL_jnt").transform;
@@ -66,7 +66,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J7_CamerasFollowShakeAndSwitchChannel()
+    public void CamerasFollowShakeAndSwitchChannel()
     {
         Load("Alpha3");
         Hold("a", 0.5f);
@@ -93,7 +93,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J8_TargetAndBreathDamageShipsAndFellBuildings()
+    public void TargetAndBreathDamageShipsAndFellBuildings()
     {
         Load("Alpha3");
         var ship = Ships[1];
@@ -125,7 +125,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J9_BuildingsFallSpawnCountAndGo_NuclearBlast_SmokeShakes()
+    public void BuildingsFallSpawnCountAndGo_NuclearBlast_SmokeShakes()
     {
         Load("Alpha3");
         var tower = Find("Tower_2");
@@ -159,7 +159,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J10_CitizensWanderDieCountedAndAreSaved()
+    public void CitizensWanderDieCountedAndAreSaved()
     {
         Load("Alpha3");
         var abducted = All<PeopleAI>().Single(p => p.isAbducted && p.transform.position.x > 0);
@@ -187,7 +187,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J11_CarsDriveTurnBumpAndAreKicked()
+    public void CarsDriveTurnBumpAndAreKicked()
     {
         Load("Alpha3");
         var car = All<CarAI>().First(c => c.transform.position.x < 0);
@@ -222,7 +222,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J12_ShipsAbductAreHitEscapeAndDie_LaserFellsBuildings()
+    public void ShipsAbductAreHitEscapeAndDie_LaserFellsBuildings()
     {
         Load("Alpha3");
         var ship = Ships[1];
@@ -274,7 +274,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J13_PanelCountsAndTheLastShipBringsTheReport()
+    public void PanelCountsAndTheLastShipBringsTheReport()
     {
         Load("Alpha3");
         var city = Get<CityController>("camera1");
@@ -305,7 +305,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J14_TickerScrollsReloadsSpeaksAndHelps()
+    public void TickerScrollsReloadsSpeaksAndHelps()
     {
         Load("Alpha3");
         Assert.True(Drawn("Stompster Watch"));
@@ -330,7 +330,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J15_MapAndPointerCountAndPointAtShips()
+    public void MapAndPointerCountAndPointAtShips()
     {
         Load("Alpha3");
         var map = Get<Camera>("MapCamera");
@@ -354,7 +354,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J16_GriefRisesLocksSwitchesChannelAndCoolsDown()
+    public void GriefRisesLocksSwitchesChannelAndCoolsDown()
     {
         Load("Alpha3");
         var grief = Monster.GetComponent<StompsterGriefController>();
@@ -386,7 +386,7 @@ public class City : Play
     }
 
     [Fact]
-    public void J17_BillboardsFaceCamera1()
+    public void BillboardsFaceCamera1()
     {
         Load("Alpha3");
         Wait(0.5f);

@@ -1,4 +1,4 @@
-// Jobs of the Cinematic and Credit scenes: J1 to J4 and J22.
+// The Cinematic and Credit scenes.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -7,7 +7,7 @@ using Xunit;
 public class Intro : Play
 {
     [Fact]
-    public void J1_ButtonsSizeFromTheScreenHoverAndTheSongSwaps()
+    public void ButtonsSizeFromTheScreenHoverAndTheSongSwaps()
     {
         Load("Cinematic");
         var start = Get<GUITexture>("Main Camera");
@@ -34,7 +34,7 @@ public class Intro : Play
     }
 
     [Fact]
-    public void J2_QuitQuits()
+    public void QuitQuits()
     {
         Load("Cinematic");
         Point(500, 700, true);
@@ -45,7 +45,7 @@ public class Intro : Play
     }
 
     [Fact]
-    public void J3_StartPlaysTheEightShotsThenLoadsTheCity_EscapeOnlyAfterScene1()
+    public void StartPlaysTheEightShotsThenLoadsTheCity_EscapeOnlyAfterScene1()
     {
         Load("Cinematic");
         Hold("escape");
@@ -85,7 +85,7 @@ public class Intro : Play
     }
 
     [Fact]
-    public void J4_MoversMoveAndTheFadeFades()
+    public void MoversMoveAndTheFadeFades()
     {
         Load("Cinematic");
         var ufo = Find("UFO").transform;
@@ -107,7 +107,7 @@ public class Intro : Play
     }
 
     [Fact]
-    public void J22_CreditsScrollThenClearIntoLyricsAndThanks_EscapeReturns()
+    public void CreditsScrollThenClearIntoLyricsAndThanks_EscapeReturns()
     {
         Load("Credit");
         var text = Get<GUIText>("Credits");

@@ -1,4 +1,4 @@
-// Jobs of the components that no scene of the game uses, each in the smallest setup it needs: J18 to J21.
+// The components that no scene of the game uses, each in the smallest setup it needs.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,7 +7,7 @@ using static Scenes;
 public class Parts : Play
 {
     [Fact]
-    public void J18_BreathControlAimsFellsDamagesAndOverloads()
+    public void BreathControlAimsFellsDamagesAndOverloads()
     {
         // The city gives the breath its targets; the rig sits at the monster's mouth.
         Load("Alpha3");
@@ -86,7 +86,7 @@ public class Parts : Play
     }
 
     [Fact]
-    public void J19_WalkControlV2StepsRunsAndTurns()
+    public void WalkControlV2StepsRunsAndTurns()
     {
         var walker = Walker(typeof(StompsterWalkControlV2));
         var body = Make("Body", 0, 0, 0, walker);
@@ -125,7 +125,7 @@ public class Parts : Play
     }
 
     [Fact]
-    public void J20_WalkControlPivotsAroundTheOtherFoot()
+    public void WalkControlPivotsAroundTheOtherFoot()
     {
         var walker = Walker(typeof(StompsterWalkControl));
         var control = walker.GetComponent<StompsterWalkControl>();
@@ -154,7 +154,7 @@ public class Parts : Play
     }
 
     [Fact]
-    public void J21_CharacterControlMovesFallsAndTurns()
+    public void CharacterControlMovesFallsAndTurns()
     {
         var walker = Walker(typeof(CharacterController));
         walker.transform.position = new Vector3(0, 3, 0);

@@ -1,4 +1,4 @@
-// The rules the jobs rest on, related cases grouped.
+// The rules the scenes rest on, related cases grouped.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
