@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class CityController : UnityEngine.MonoBehaviour
@@ -198,7 +197,7 @@ public class CityController : UnityEngine.MonoBehaviour
 			}
 			catch (System.Exception)
 			{
-				UnityEngine.Debug.Log(RuntimeServices.op_Addition(((UnityEngine.Object) ((UnityEngine.GameObject) array[i])).name, " doesn't have citzenCount."));
+				UnityEngine.Debug.Log(array[i].name + " doesn't have citzenCount.");
 			}
 		}
 		// Start and current counts are set equal, so losses begin at zero.
@@ -276,8 +275,8 @@ public class CityController : UnityEngine.MonoBehaviour
 			int liveCitizens = this.citizens[1] - this.citizens[0];
 			liveCitizens += this.collateralDamage;
 			int spaceshipLoss = this.spaceshipCasualties + this.spaceshipCollatoralDamage;
-			UnityEngine.GUI.Box(this.citizensRect, RuntimeServices.op_Addition(string.Empty, liveCitizens), this.citizensStyle);
-			UnityEngine.GUI.Box(this.spaceshipsRect, RuntimeServices.op_Addition(string.Empty, spaceshipLoss), this.spaceshipsStyle);
+			UnityEngine.GUI.Box(this.citizensRect, string.Empty + liveCitizens, this.citizensStyle);
+			UnityEngine.GUI.Box(this.spaceshipsRect, string.Empty + spaceshipLoss, this.spaceshipsStyle);
 			UnityEngine.GUI.Box(this.screenTitleRect, "Casualties", this.screenTitleStyle);
 		}
 		if (!this.finish)
@@ -303,7 +302,7 @@ public class CityController : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual int StarRating(float f)
 	{
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("Received value ", f));
+		UnityEngine.Debug.Log("Received value " + f);
 		int starSpot = 0;
 		if (!(f >= 8))
 		{
@@ -317,7 +316,7 @@ public class CityController : UnityEngine.MonoBehaviour
 		{
 			starSpot = 3;
 		}
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("Returning value ", starSpot));
+		UnityEngine.Debug.Log("Returning value " + starSpot);
 		return starSpot;
 	}
 
@@ -341,9 +340,9 @@ public class CityController : UnityEngine.MonoBehaviour
 			// 2.5 load stomp_07 and ufo_03.
 			int stompInt = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.FloorToInt(ratio), 0, 10);
 			int ufoInt = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.CeilToInt(spaceRatio), 0, 10);
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition("Stomp int is ", stompInt.ToString("D2")));
-			this.stompsterFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition("EndBars/endscreen_stomp_", stompInt.ToString("D2")), typeof(UnityEngine.Texture));
-			this.alienFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load(RuntimeServices.op_Addition("EndBars/endscreen_ufo_", ufoInt.ToString("D2")), typeof(UnityEngine.Texture));
+			UnityEngine.Debug.Log("Stomp int is " + stompInt.ToString("D2"));
+			this.stompsterFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load("EndBars/endscreen_stomp_" + stompInt.ToString("D2"), typeof(UnityEngine.Texture));
+			this.alienFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load("EndBars/endscreen_ufo_" + ufoInt.ToString("D2"), typeof(UnityEngine.Texture));
 			this.finishBarSpot = UnityEngine.Mathf.FloorToInt(ratio);
 			int starSpot = StarRating(ratio);
 			this.stompStars = starSpot;
@@ -376,7 +375,7 @@ public class CityController : UnityEngine.MonoBehaviour
 				}
 			}
 
-			this.finishString = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Ship:Stompster Meter Spot = ", this.finishBarSpot), " And Stars = "), this.stompStars);
+			this.finishString = "Ship:Stompster Meter Spot = " + this.finishBarSpot + " And Stars = " + this.stompStars;
 		}
 		else
 		{

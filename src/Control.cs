@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Intro cutscene driver. Each SceneN coroutine shows its own layer on this object's camera, hides
@@ -38,29 +36,28 @@ public class Control : MonoBehaviour
         // together.
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Startscreen"));
         canEscape = true;
-        // Sets "enabled" by name on components looked up by type name; a missing object or
-        // component fails only at run time.
-        RuntimeServices.SetProperty(gameObject.GetComponent("Start"), "enabled", false);
-        RuntimeServices.SetProperty(GameObject.Find("1UFO & Earth").GetComponent("Animator"), "enabled", true);
+        // A missing object or component fails only at run time.
+        gameObject.GetComponent<Start>().enabled = false;
+        GameObject.Find("1UFO & Earth").GetComponent<Animator>().enabled = true;
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene1");
         yield return new WaitForSeconds(5.8F);
         // The next scene starts before this animator is switched off; both happen in the same
         // frame, so the order is not visible on screen.
         StartCoroutine(Scene2());
-        RuntimeServices.SetProperty(GameObject.Find("1UFO & Earth").GetComponent("Animator"), "enabled", false);
+        GameObject.Find("1UFO & Earth").GetComponent<Animator>().enabled = false;
     }
     public virtual System.Collections.IEnumerator Scene2()
     {
         // The hand animation is held still (speed 0) for 2.667 s, then released at speed 1 and
         // given 2 s more: 4.667 s in total for this scene.
-        UnityRuntimeServices.Invoke(GameObject.Find("hand").GetComponent("Animator"), "SetFloat", new object[]{"speed", 0}, typeof(MonoBehaviour));
-        RuntimeServices.SetProperty(GameObject.Find("UFO").GetComponent("Animator"), "enabled", true);
+        GameObject.Find("hand").GetComponent<Animator>().SetFloat("speed", 0);
+        GameObject.Find("UFO").GetComponent<Animator>().enabled = true;
         // Adding the new layer before removing the old one avoids a frame in which neither layer
         // is drawn.
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene2");
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Scene1"));
         yield return new WaitForSeconds(2.667F);
-        UnityRuntimeServices.Invoke(GameObject.Find("hand").GetComponent("Animator"), "SetFloat", new object[]{"speed", 1}, typeof(MonoBehaviour));
+        GameObject.Find("hand").GetComponent<Animator>().SetFloat("speed", 1);
         yield return new WaitForSeconds(2f);
         StartCoroutine(Scene3());
     }
@@ -68,7 +65,7 @@ public class Control : MonoBehaviour
     {
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene3");
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Scene2"));
-        RuntimeServices.SetProperty(GameObject.Find("3UFO People").GetComponent("Animator"), "enabled", true);
+        GameObject.Find("3UFO People").GetComponent<Animator>().enabled = true;
         yield return new WaitForSeconds(4f);
         StartCoroutine(Scene4());
     }
@@ -81,7 +78,7 @@ public class Control : MonoBehaviour
     }
     public virtual System.Collections.IEnumerator Scene5()
     {
-        RuntimeServices.SetProperty(GameObject.Find("character").GetComponent("Animator"), "enabled", true);
+        GameObject.Find("character").GetComponent<Animator>().enabled = true;
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Scene4"));
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene5");
         yield return new WaitForSeconds(3.2F);
@@ -91,28 +88,28 @@ public class Control : MonoBehaviour
     {
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Scene5"));
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene6");
-        RuntimeServices.SetProperty(GameObject.Find("6UFO").GetComponent("Animator"), "enabled", true);
+        GameObject.Find("6UFO").GetComponent<Animator>().enabled = true;
         yield return new WaitForSeconds(4f);
         StartCoroutine(Scene7());
     }
     public virtual System.Collections.IEnumerator Scene7()
     {
-        RuntimeServices.SetProperty(GameObject.Find("stomp_tail").GetComponent("Animator"), "enabled", true);
+        GameObject.Find("stomp_tail").GetComponent<Animator>().enabled = true;
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Scene6"));
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene7");
         // After 1.67 s the door sprite is hidden, and the scene holds for another 1 s before
         // Scene8.
         yield return new WaitForSeconds(1.67F);
-        RuntimeServices.SetProperty(GameObject.Find("openDoor").GetComponent("SpriteRenderer"), "enabled", false);
+        GameObject.Find("openDoor").GetComponent<SpriteRenderer>().enabled = false;
         yield return new WaitForSeconds(1f);
         StartCoroutine(Scene8());
     }
     public virtual System.Collections.IEnumerator Scene8()
     {
-        RuntimeServices.SetProperty(GameObject.Find("8Volcano").GetComponent("Animator"), "enabled", true);
+        GameObject.Find("8Volcano").GetComponent<Animator>().enabled = true;
         // This parameter is "Speed" with a capital S, unlike "speed" on the hand animator; the
         // names must match each animator's own parameter.
-        UnityRuntimeServices.Invoke(GameObject.Find("8Volcano").GetComponent("Animator"), "SetFloat", new object[]{"Speed", 0}, typeof(MonoBehaviour));
+        GameObject.Find("8Volcano").GetComponent<Animator>().SetFloat("Speed", 0);
         camera.cullingMask &= ~(1 << LayerMask.NameToLayer("Scene7"));
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Scene8");
         yield return new WaitForSeconds(6.5F);

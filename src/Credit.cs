@@ -1,8 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
-using Array = System.Array;
 
 /// <summary>
 /// Credits: scrolls a text block upward, then clears it and shows lyrics and a thank-you panel.
@@ -21,7 +18,7 @@ public class Credit : MonoBehaviour
     {
         // Resets the time scale so Time.deltaTime is not zero if an earlier scene paused the game.
         Time.timeScale = 1f;
-        ((GUIText) gameObject.GetComponent(typeof(GUIText))).text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("<b>Project Director</b>\n", "Alex Morgan\n\n"), "<b>Production Lead</b>\nSam Rivers\n\n"), "<b>Technical Lead</b>\nJordan Blake\n\n"), "<b>Effects/Programmer</b>\nCasey Hart\n\n"), "<b>Design Lead</b>\nRobin Ellis\n\n"), "<b>Art Lead</b>\nTaylor Quinn\n\n"), "<b>Artists</b>\nDrew Ashby\nJamie Fox\nLeslie Reed\nRiley Stone\nAvery Lane\nKendall Carter\nSkyler Gray\n\n"), "<b>Sound Design</b>\nDana Brooks");
+        ((GUIText) gameObject.GetComponent(typeof(GUIText))).text = "<b>Project Director</b>\n" + "Alex Morgan\n\n" + "<b>Production Lead</b>\nSam Rivers\n\n" + "<b>Technical Lead</b>\nJordan Blake\n\n" + "<b>Effects/Programmer</b>\nCasey Hart\n\n" + "<b>Design Lead</b>\nRobin Ellis\n\n" + "<b>Art Lead</b>\nTaylor Quinn\n\n" + "<b>Artists</b>\nDrew Ashby\nJamie Fox\nLeslie Reed\nRiley Stone\nAvery Lane\nKendall Carter\nSkyler Gray\n\n" + "<b>Sound Design</b>\nDana Brooks";
     }
     public virtual void Update()
     {

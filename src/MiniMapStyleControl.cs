@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class MiniMapStyleControl : UnityEngine.MonoBehaviour
@@ -83,6 +82,6 @@ public class MiniMapStyleControl : UnityEngine.MonoBehaviour
 		UnityEngine.GUI.Label(new UnityEngine.Rect(xPercent, yPercent, widthToUse, heightToUse), "Stompster Watch", this.mapTextStyle);
 		// Needs a Pointer object found in Start; its remaining target count is shown live each
 		// frame.
-		UnityEngine.GUI.Box(new UnityEngine.Rect(xPercent, yPercent, widthToUse, heightToUse), RuntimeServices.op_Addition("INVADERS: ", this.counter.remainingTargets), this.remainingShipsStyle);
+		UnityEngine.GUI.Box(new UnityEngine.Rect(xPercent, yPercent, widthToUse, heightToUse), "INVADERS: " + this.counter.remainingTargets, this.remainingShipsStyle);
 	}
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [System.Serializable]
 public class TickerControlV2 : MonoBehaviour
