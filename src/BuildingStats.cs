@@ -41,10 +41,10 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 	{
 		gameObject.AddComponent(typeof(UnityEngine.AudioSource));
 		gameObject.audio.clip = (UnityEngine.AudioClip) UnityEngine.Resources.Load("building fall short", typeof(UnityEngine.AudioClip));
-		gameObject.audio.volume = (float) ((double) 0.08f);
-		gameObject.audio.spread = (float) 360;
+		gameObject.audio.volume = 0.08f;
+		gameObject.audio.spread = 360;
 		gameObject.audio.rolloffMode = UnityEngine.AudioRolloffMode.Linear;
-		gameObject.audio.maxDistance = (float) 80;
+		gameObject.audio.maxDistance = 80;
 	}
 
 
@@ -59,8 +59,8 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 		gameObject.layer = 9;
 		// Both lookups need an object tagged camera1 in the scene; without it the references stay
 		// null and DestroyBuilding's try blocks swallow the failures.
-		this.cityComponent = (CityController) ((UnityEngine.GameObject) UnityEngine.GameObject.FindGameObjectWithTag("camera1")).GetComponent(typeof(CityController));
-		this.tickerComponent = (TickerControlV2) ((UnityEngine.GameObject) UnityEngine.GameObject.FindGameObjectWithTag("camera1")).GetComponent(typeof(TickerControlV2));
+		this.cityComponent = (CityController) UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(CityController));
+		this.tickerComponent = (TickerControlV2) UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(TickerControlV2));
 		this.buildingSmoke = (UnityEngine.GameObject) UnityEngine.Resources.Load("BuildingSmoke", typeof(UnityEngine.GameObject));
 		this.smokePlume = (UnityEngine.GameObject) UnityEngine.Resources.Load("SmokePlume", typeof(UnityEngine.GameObject));
 		// A rubble prefab set in the inspector wins; only an empty slot falls back to SmallRubble.
@@ -150,7 +150,7 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 		}
 		this.canHit = true;
 		this.health--;
-		yield return new UnityEngine.WaitForSeconds((float) 1);
+		yield return new UnityEngine.WaitForSeconds(1);
 		this.canHit = false;
 	}
 
@@ -167,7 +167,7 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 		audio.Play();
 		CitizenGen(this.citizenCount);
 		// Only plays Fall when the clip exists on this animation.
-		if ((bool) animation["Fall"])
+		if (animation["Fall"])
 		{
 			animation.Stop();
 			animation.Play("Fall");
@@ -185,7 +185,7 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 
 		{
 
-			((StompsterGriefController) ((UnityEngine.GameObject) UnityEngine.GameObject.Find("Stompster_NewWalk")).GetComponent(typeof(StompsterGriefController))).HasDamaged(this.collateralLevel);
+			((StompsterGriefController) UnityEngine.GameObject.Find("Stompster_NewWalk").GetComponent(typeof(StompsterGriefController))).HasDamaged(this.collateralLevel);
 		}
 
 		try
@@ -210,11 +210,11 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 
 		// Destroy is delayed 1.5 s so the fall animation and sound can play; setting canHit
 		// afterwards still locks out further hits in the meantime.
-		UnityEngine.Object.Destroy(gameObject, (float) 1.5);
+		UnityEngine.Object.Destroy(gameObject, 1.5f);
 		this.canHit = true;
 		if (this.buildingSmoke != null)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.buildingSmoke, gameObject.transform.position, UnityEngine.Quaternion.Euler((float) -90, (float) 0, (float) 0)), (float) 3);
+			UnityEngine.Object.Destroy((UnityEngine.GameObject) UnityEngine.Object.Instantiate(this.buildingSmoke, gameObject.transform.position, UnityEngine.Quaternion.Euler(-90, 0, 0)), 3);
 		}
 		if (this.isNuclear && this.nuclearObject != null)
 		{
@@ -227,10 +227,10 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 	public virtual void  MakeRubble()
 	{
 		// Fallback height used only when the building has no parent transform.
-		float yPos = (float) 300.300;
+		float yPos = 300.3f;
 		try
 		{
-			yPos = transform.parent.transform.position.y + (float) 0.1;
+			yPos = transform.parent.transform.position.y + 0.1f;
 		}
 		catch (System.Exception)
 		{
@@ -248,8 +248,8 @@ public class BuildingStats : UnityEngine.MonoBehaviour
 			UnityEngine.ParticleSystem plumePS = plume.GetComponent("ParticleSystem") as UnityEngine.ParticleSystem;
 			// Changes the loaded prefab itself, so every later plume inherits this random 2–7 s
 			// lifetime until it is set again.
-			plumePS.startLifetime = UnityEngine.Random.Range((float) 2, (float) 7);
-			UnityEngine.Object.Destroy((UnityEngine.GameObject) UnityEngine.Object.Instantiate(plume, pos, UnityEngine.Quaternion.Euler((float) -90, (float) 0, (float) 0)), (float) 30);
+			plumePS.startLifetime = UnityEngine.Random.Range(2f, 7f);
+			UnityEngine.Object.Destroy((UnityEngine.GameObject) UnityEngine.Object.Instantiate(plume, pos, UnityEngine.Quaternion.Euler(-90, 0, 0)), 30);
 		}
 		catch (System.Exception)
 		{

@@ -103,18 +103,15 @@ public class CityController : UnityEngine.MonoBehaviour
 
 	public virtual void  Start()
 	{
-		((TickerControlV2) ((UnityEngine.GameObject) UnityEngine.GameObject.FindGameObjectWithTag("camera1")).GetComponent(typeof(TickerControlV2))).MakeRectangles();
-		((CityController) ((UnityEngine.GameObject) UnityEngine.GameObject.FindGameObjectWithTag("camera1")).GetComponent(typeof(CityController))).CalculateRectangles();
+		((TickerControlV2) UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(TickerControlV2))).MakeRectangles();
+		((CityController) UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(CityController))).CalculateRectangles();
 		StartCoroutine_Auto(this.CountCitizens());
 		// Doubles the volume of every AudioSource existing at this moment; sources added later,
 		// such as those created in BuildingStats.Awake, are untouched.
-		UnityEngine.AudioSource[] audios = (UnityEngine.AudioSource[]) (System.Object) UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.AudioSource)) as UnityEngine.AudioSource[];
+		UnityEngine.AudioSource[] audios = (UnityEngine.AudioSource[]) UnityEngine.Object.FindObjectsOfType(typeof(UnityEngine.AudioSource));
 		
-		int i = 0;
-		UnityEngine.AudioSource[] array = audios;
-		for (int length = array.Length; i < length; i++)
+		foreach (UnityEngine.AudioSource ua in audios)
 		{
-			UnityEngine.AudioSource ua = array[i];
 			ua.volume = ua.volume * 2;
 		}
 	}
@@ -122,50 +119,50 @@ public class CityController : UnityEngine.MonoBehaviour
 
 	public virtual void  CalculateRectangles()
 	{
-		float[] imageDimensions = new float[]{(float) 312, (float) 336};
-		float screenWidthPercent = (float) UnityEngine.Screen.width * (float) 0.11;
+		float[] imageDimensions = new float[]{312, 336};
+		float screenWidthPercent = UnityEngine.Screen.width * 0.11f;
 		// Keeps the 312x336 panel aspect: height = width * 336/312, so on a 1000 px wide screen
 		// the panel is 110 x about 118.5.
-		float screenHeightPercent = (float) imageDimensions[1] * (float) 1 / ((float) imageDimensions[0] * (float) 1) * (float) screenWidthPercent * (float) 1;
+		float screenHeightPercent = imageDimensions[1] / imageDimensions[0] * screenWidthPercent;
 		UnityEngine.Debug.Log(screenHeightPercent);
-		this.screenRect = new UnityEngine.Rect((float) 0, (float) UnityEngine.Screen.height - screenHeightPercent, screenWidthPercent, screenHeightPercent);
+		this.screenRect = new UnityEngine.Rect(0, UnityEngine.Screen.height - screenHeightPercent, screenWidthPercent, screenHeightPercent);
 		this.screenTitleRect = this.screenRect;
-		this.screenTitleRect.height = this.screenRect.height * (float) 0.200000;
-		this.screenTitleStyle.padding.top = (int) (this.screenTitleRect.height * (float) 0.0500000);
-		this.screenTitleStyle.fontSize = (int) (this.screenTitleRect.height * (float) 0.800000);
-		this.citizensRect = new UnityEngine.Rect(this.screenRect.x + this.screenRect.width * (float) 0.0600000, this.screenRect.y + this.screenRect.height * (float) 0.315000, this.screenRect.width * (float) 0.830000, this.screenRect.height * (float) 0.100000);
+		this.screenTitleRect.height = this.screenRect.height * 0.2f;
+		this.screenTitleStyle.padding.top = (int) (this.screenTitleRect.height * 0.05f);
+		this.screenTitleStyle.fontSize = (int) (this.screenTitleRect.height * 0.8f);
+		this.citizensRect = new UnityEngine.Rect(this.screenRect.x + this.screenRect.width * 0.06f, this.screenRect.y + this.screenRect.height * 0.315f, this.screenRect.width * 0.83f, this.screenRect.height * 0.1f);
 		this.spaceshipsRect = this.citizensRect;
 		this.citizensTitleRect = this.citizensRect;
-		this.citizensTitleRect.y = this.citizensTitleRect.y - this.citizensRect.height * (float) 1.60000;
-		this.spaceshipsRect.y = this.spaceshipsRect.y + this.screenRect.height * (float) 0.330000;
+		this.citizensTitleRect.y = this.citizensTitleRect.y - this.citizensRect.height * 1.6f;
+		this.spaceshipsRect.y = this.spaceshipsRect.y + this.screenRect.height * 0.33f;
 		this.spaceshipsTitleRect = this.spaceshipsRect;
-		this.spaceshipsTitleRect.y = this.spaceshipsTitleRect.y - this.citizensRect.height * (float) 1.60000;
-		float[] endScreenTopDimensions = new float[]{(float) 2000, (float) 743};
-		float[] endScreenBottomDimensions = new float[]{(float) 2000, (float) 954};
-		float finishHeight = (float) UnityEngine.Screen.height * (float) 0.300000;
+		this.spaceshipsTitleRect.y = this.spaceshipsTitleRect.y - this.citizensRect.height * 1.6f;
+		float[] endScreenTopDimensions = new float[]{2000, 743};
+		float[] endScreenBottomDimensions = new float[]{2000, 954};
+		float finishHeight = UnityEngine.Screen.height * 0.3f;
 		// Top art is 2000x743, so a 1000 px tall screen gives finishHeight 300 and width about
 		// 807.5.
-		float finishWidth = finishHeight * ((float) endScreenTopDimensions[0] * (float) 1 / ((float) endScreenTopDimensions[1] * (float) 1));
+		float finishWidth = finishHeight * (endScreenTopDimensions[0] / endScreenTopDimensions[1]);
 		// Bottom art is 2000x954, scaled by the same factor: 300 * 954/743 is about 385.
-		float bottomHeightPercent = finishHeight * ((float) endScreenBottomDimensions[1] * (float) 1 / ((float) endScreenTopDimensions[1] * (float) 1));
+		float bottomHeightPercent = finishHeight * (endScreenBottomDimensions[1] / endScreenTopDimensions[1]);
 		// Divides by 1.5, not 2, so the report sits above the screen's vertical centre.
-		UnityEngine.Rect overallFinishRect = new UnityEngine.Rect(UnityEngine.Screen.width / 2 - finishWidth / (float) 2, UnityEngine.Screen.height / 2 - (finishHeight + bottomHeightPercent) / (float) 1.500000, finishWidth, finishHeight + bottomHeightPercent);
+		UnityEngine.Rect overallFinishRect = new UnityEngine.Rect(UnityEngine.Screen.width / 2 - finishWidth / 2, UnityEngine.Screen.height / 2 - (finishHeight + bottomHeightPercent) / 1.5f, finishWidth, finishHeight + bottomHeightPercent);
 		// The top rect takes the larger height and the bottom the smaller, opposite to their
 		// names.
 		this.endScreenTop = new UnityEngine.Rect(overallFinishRect.x, overallFinishRect.y, finishWidth, bottomHeightPercent);
 		this.endScreenBottom = new UnityEngine.Rect(overallFinishRect.x, this.endScreenTop.yMax, finishWidth, finishHeight);
-		this.finishTitleRect = new UnityEngine.Rect(this.endScreenBottom.x + this.endScreenBottom.width * (float) 0.7575000, this.endScreenBottom.y + this.endScreenBottom.height * (float) 0.1884253, this.endScreenBottom.width * (float) 0.2300000, this.endScreenBottom.height * (float) 0.77388966);
-		this.finishButtonRect = new UnityEngine.Rect(this.endScreenBottom.xMax - UnityEngine.Screen.width * (float) 0.200000, this.endScreenBottom.yMax, UnityEngine.Screen.width * (float) 0.200000, (float) UnityEngine.Screen.width * (float) 0.200000 * (float) 0.23209876);
+		this.finishTitleRect = new UnityEngine.Rect(this.endScreenBottom.x + this.endScreenBottom.width * 0.7575f, this.endScreenBottom.y + this.endScreenBottom.height * 0.1884253f, this.endScreenBottom.width * 0.23f, this.endScreenBottom.height * 0.77388966f);
+		this.finishButtonRect = new UnityEngine.Rect(this.endScreenBottom.xMax - UnityEngine.Screen.width * 0.2f, this.endScreenBottom.yMax, UnityEngine.Screen.width * 0.2f, UnityEngine.Screen.width * 0.2f * 0.23209876f);
 		this.finishBarRect = this.endScreenBottom;
 		this.stompsterFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load("EndBars/endscreen_stomp_01", typeof(UnityEngine.Texture));
 		this.alienFinishBar = (UnityEngine.Texture) UnityEngine.Resources.Load("EndBars/endscreen_ufo_01", typeof(UnityEngine.Texture));
 		this.citizensStyle.fontSize = UnityEngine.Mathf.FloorToInt(2 * this.citizensRect.height);
 		this.spaceshipsStyle.fontSize = this.citizensStyle.fontSize;
-		this.endScreenStyle.fontSize = (int) (this.endScreenTop.height * (float) 0.220000);
-		this.endScreenStyle.padding.bottom = (int) (this.endScreenTop.height * (float) 0.130000);
-		this.finishTitleStyle.fontSize = (int) (this.endScreenStyle.fontSize * (float) 0.4500000);
-		this.finishTitleStyle.padding = new UnityEngine.RectOffset((int) (this.finishTitleRect.width * (float) 0.01), (int) (this.finishTitleRect.height * 0.02), (int) (this.finishTitleRect.height * (float) 0.01), (int) (this.finishTitleRect.width * (float) 0.01));
-		this.finishButtonStyle.fontSize = (int) (this.finishButtonRect.height * (float) 0.700000);
+		this.endScreenStyle.fontSize = (int) (this.endScreenTop.height * 0.22f);
+		this.endScreenStyle.padding.bottom = (int) (this.endScreenTop.height * 0.13f);
+		this.finishTitleStyle.fontSize = (int) (this.endScreenStyle.fontSize * 0.45f);
+		this.finishTitleStyle.padding = new UnityEngine.RectOffset((int) (this.finishTitleRect.width * 0.01f), (int) (this.finishTitleRect.height * 0.02), (int) (this.finishTitleRect.height * 0.01f), (int) (this.finishTitleRect.width * 0.01f));
+		this.finishButtonStyle.fontSize = (int) (this.finishButtonRect.height * 0.7f);
 		// Enables OnGUI drawing; the panel needs these rects before it appears.
 		this.hasLoaded = true;
 	}
@@ -183,21 +180,19 @@ public class CityController : UnityEngine.MonoBehaviour
 	public virtual System.Collections.IEnumerator CountCitizens()
 	{
 		// One-second delay so buildings exist and are tagged before they are counted.
-		yield return new UnityEngine.WaitForSeconds((float) 1);
+		yield return new UnityEngine.WaitForSeconds(1);
 		int count = 0;
 		UnityEngine.GameObject[] buildings = UnityEngine.GameObject.FindGameObjectsWithTag("Building");
 		
-		int i = 0;
-		UnityEngine.GameObject[] array = buildings;
-		for (int length = array.Length; i < length; i++)
+		foreach (UnityEngine.GameObject building in buildings)
 		{
 			try
 			{
-				count += ((BuildingStats) ((UnityEngine.GameObject) array[i]).GetComponent(typeof(BuildingStats))).citizenCount;
+				count += ((BuildingStats) building.GetComponent(typeof(BuildingStats))).citizenCount;
 			}
 			catch (System.Exception)
 			{
-				UnityEngine.Debug.Log(array[i].name + " doesn't have citzenCount.");
+				UnityEngine.Debug.Log(building.name + " doesn't have citzenCount.");
 			}
 		}
 		// Start and current counts are set equal, so losses begin at zero.
@@ -325,17 +320,17 @@ public class CityController : UnityEngine.MonoBehaviour
 	{
 		if (b)
 		{
-			this.finishRect = new UnityEngine.Rect(UnityEngine.Screen.width * (float) 0.100000, UnityEngine.Screen.height * (float) 0.100000, UnityEngine.Screen.width * (float) 0.800000, UnityEngine.Screen.height * (float) 0.600000);
+			this.finishRect = new UnityEngine.Rect(UnityEngine.Screen.width * 0.1f, UnityEngine.Screen.height * 0.1f, UnityEngine.Screen.width * 0.8f, UnityEngine.Screen.height * 0.6f);
 			this.finish = true;
 			// Time.timeScale 0 freezes gameplay; OnGUI keeps running so the report and button
 			// still work.
-			UnityEngine.Time.timeScale = (float) 0;
-			float stompSpaceRatio = (float) 1 * (float) (this.citizens[1] - this.citizens[0] + this.collateralDamage);
-			float spaceshipSpaceRatio = (float) 1 * (float) (this.spaceshipCasualties + this.spaceshipCollatoralDamage);
+			UnityEngine.Time.timeScale = 0;
+			float stompSpaceRatio = this.citizens[1] - this.citizens[0] + this.collateralDamage;
+			float spaceshipSpaceRatio = this.spaceshipCasualties + this.spaceshipCollatoralDamage;
 			// Monster share of all damage scaled to 0–10, e.g. 30 monster and 10 ship gives 7.5;
 			// if both are zero the result is NaN.
-			float ratio = (float) 10 * (stompSpaceRatio / (stompSpaceRatio + spaceshipSpaceRatio));
-			float spaceRatio = (float) 10 * (spaceshipSpaceRatio / (stompSpaceRatio + spaceshipSpaceRatio));
+			float ratio = 10 * (stompSpaceRatio / (stompSpaceRatio + spaceshipSpaceRatio));
+			float spaceRatio = 10 * (spaceshipSpaceRatio / (stompSpaceRatio + spaceshipSpaceRatio));
 			// Floor for the monster bar and ceiling for the ship bar, both clamped 0–10, so 7.5 and
 			// 2.5 load stomp_07 and ufo_03.
 			int stompInt = UnityEngine.Mathf.Clamp(UnityEngine.Mathf.FloorToInt(ratio), 0, 10);
@@ -348,13 +343,13 @@ public class CityController : UnityEngine.MonoBehaviour
 			this.stompStars = starSpot;
 			// Rank bands: 0–4 Stompster of the Year, 4–7 Stomp First, 7–9 Probably, anything else
 			// (9 or more, negative or NaN) Definitely a Monster.
-			if (!(ratio < (float) 0) && !(ratio >= (float) 4))
+			if (!(ratio < 0) && !(ratio >= 4))
 			{
 				this.finishTitleString = "Rank:\nStompster of the Year";
 			}
 			else
 			{
-				if (!(ratio < (float) 4) && !(ratio >= (float) 7))
+				if (!(ratio < 4) && !(ratio >= 7))
 				{
 
 					this.finishTitleString = "Rank:\nStomp First, Cry Later";
@@ -362,7 +357,7 @@ public class CityController : UnityEngine.MonoBehaviour
 				else
 				{
 
-					if (!(ratio < (float) 7) && !(ratio >= (float) 9))
+					if (!(ratio < 7) && !(ratio >= 9))
 					{
 
 						this.finishTitleString = "Rank:\nProbably a Monster";
@@ -380,11 +375,11 @@ public class CityController : UnityEngine.MonoBehaviour
 		else
 		{
 			this.finish = false;
-			UnityEngine.Time.timeScale = (float) 1;
+			UnityEngine.Time.timeScale = 1;
 			// The false path resumes play for 60 real-scale seconds, then freezes on the report.
-			yield return new UnityEngine.WaitForSeconds((float) 60);
+			yield return new UnityEngine.WaitForSeconds(60);
 			this.finish = true;
-			UnityEngine.Time.timeScale = (float) 0;
+			UnityEngine.Time.timeScale = 0;
 		}
 	}
 

@@ -27,7 +27,7 @@ public class Credit : MonoBehaviour
             Application.LoadLevel("Cinematic");
         // At 0.1 units per second, the text needs about 10 s per unit of height to reach y = 2.1;
         // starting from 0, that is 21 s.
-        if (!(((Transform) gameObject.GetComponent(typeof(Transform))).position.y < 2.1F))
+        if (!(transform.position.y < 2.1F))
         {
             // Once the text passes 2.1 the flag stays true for good, and the text is cleared every
             // frame from then on.

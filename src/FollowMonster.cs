@@ -15,7 +15,7 @@ public class FollowMonster : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		transform.rotation = global::UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation;
+		transform.rotation = UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation;
 	}
 
 
@@ -25,8 +25,8 @@ public class FollowMonster : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate()
 	{
-		transform.position = global::UnityEngine.GameObject.Find("Stompster_NewWalk").transform.position + new global::UnityEngine.Vector3(0, 5, 0);
-		transform.rotation = global::UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation;
+		transform.position = UnityEngine.GameObject.Find("Stompster_NewWalk").transform.position + new UnityEngine.Vector3(0, 5, 0);
+		transform.rotation = UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation;
 	}
 
 
@@ -41,10 +41,10 @@ public class FollowMonster : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator Turn()
 	{
-		UnityEngine.Quaternion Start = transform.rotation;
+		UnityEngine.Quaternion startRotation = transform.rotation;
 		float t = 0;
 		float transitionDuration = 2;
-		while ((bool) (t < 1))
+		while (t < 1)
 		{
 
 			// Scaling by timeScale stops the turn while the game is frozen; at scale 1 the slerp
@@ -52,7 +52,7 @@ public class FollowMonster : UnityEngine.MonoBehaviour
 			t += (UnityEngine.Time.deltaTime * (UnityEngine.Time.timeScale / transitionDuration));
 			// The target is read every step, so the turn follows the monster's latest heading;
 			// overlapping key presses start competing coroutines.
-			transform.rotation = global::UnityEngine.Quaternion.Slerp(Start, global::UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation, t);
+			transform.rotation = UnityEngine.Quaternion.Slerp(startRotation, UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation, t);
 			yield return new UnityEngine.WaitForSeconds(0.001f);
 		}
 	}

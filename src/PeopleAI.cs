@@ -108,8 +108,8 @@ public class PeopleAI : UnityEngine.MonoBehaviour
     {
         CityController cityControl = (CityController)UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(CityController));
 
-        ((CityController)cityControl.GetComponent(typeof(CityController))).DecreaseCitizens(1);
-        ((CityController)cityControl.GetComponent(typeof(CityController))).AddCasualty(1, killedBy);
+        cityControl.DecreaseCitizens(1);
+        cityControl.AddCasualty(1, killedBy);
 
         UnityEngine.Object.Destroy(this.gameObject);
     }

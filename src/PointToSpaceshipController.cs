@@ -33,7 +33,7 @@ public class PointToSpaceshipController : MonoBehaviour
     {
         try
         {
-            this.remainingTargets = ((System.Array)UnityEngine.GameObject.FindGameObjectsWithTag("Spaceship")).Length;
+            this.remainingTargets = UnityEngine.GameObject.FindGameObjectsWithTag("Spaceship").Length;
         }
         catch (Exception)
         {
@@ -67,9 +67,9 @@ public class PointToSpaceshipController : MonoBehaviour
         if (t == null)
         {
             int j = 0;
-            int count = ((UnityEngine.Component[])this.GetComponentsInChildren(typeof(UnityEngine.MeshRenderer))).Length;
+            int count = this.GetComponentsInChildren(typeof(UnityEngine.MeshRenderer)).Length;
             for (; j < count; j++)
-                ((UnityEngine.Renderer)(UnityEngine.MeshRenderer)((UnityEngine.Component[])this.GetComponentsInChildren(typeof(UnityEngine.MeshRenderer)))[j]).enabled = false;
+                ((UnityEngine.Renderer)this.GetComponentsInChildren(typeof(UnityEngine.MeshRenderer))[j]).enabled = false;
             result = null;
         }
         else

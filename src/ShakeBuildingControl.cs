@@ -11,8 +11,8 @@ public class ShakeBuildingControl : UnityEngine.MonoBehaviour
 	public virtual void  Start()
 	{
 		// Ignore Raycast keeps the trigger from blocking raycasts during its short life.
-		gameObject.layer = (int) UnityEngine.LayerMask.NameToLayer("Ignore Raycast");
-		UnityEngine.Object.Destroy(gameObject, (float) 1);
+		gameObject.layer = UnityEngine.LayerMask.NameToLayer("Ignore Raycast");
+		UnityEngine.Object.Destroy(gameObject, 1);
 	}
 
 
@@ -31,7 +31,7 @@ public class ShakeBuildingControl : UnityEngine.MonoBehaviour
 			{
 				return ;
 			}
-			if ((bool) c.gameObject.animation["Shake"])
+			if (c.gameObject.animation["Shake"])
 			{
 				c.gameObject.animation.CrossFade("Shake");
 			}

@@ -248,11 +248,11 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
             UnityEngine.Object.Destroy((UnityEngine.GameObject)UnityEngine.Object.Instantiate(explosion, spaceshipBody.transform.position, UnityEngine.Quaternion.identity), 5);
             DestroyShip();
 
-            ((TickerControlV2)((TickerControlV2)UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(TickerControlV2))).GetComponent(typeof(TickerControlV2))).SetState("ProStompster");
+            ((TickerControlV2)UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(TickerControlV2))).SetState("ProStompster");
         }
         else
         {
-            ((TickerControlV2)((TickerControlV2)UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(TickerControlV2))).GetComponent(typeof(TickerControlV2))).SetState("Spaceship");
+            ((TickerControlV2)UnityEngine.GameObject.FindGameObjectWithTag("camera1").GetComponent(typeof(TickerControlV2))).SetState("Spaceship");
         }
         hasHit = true;
         spaceshipBody.animation.Play("Impact");

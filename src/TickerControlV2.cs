@@ -152,7 +152,7 @@ public class TickerControlV2 : MonoBehaviour
 
     public virtual void LoadNextHeadline(string type)
     {
-        this.stringSet[2] = (String) this.headlineFeed[type];
+        this.stringSet[2] = this.headlineFeed[type];
     }
 
     // speak for state -----
@@ -165,7 +165,7 @@ public class TickerControlV2 : MonoBehaviour
             // Clearing the intro state makes the intro clip play only once, after which clips
             // follow the grief state.
             this.clipState                  = String.Empty;
-            AudioClip[]         tSounds     = (AudioClip[]) this.audioFeed["Intro"];
+            AudioClip[]         tSounds     = this.audioFeed["Intro"];
 
             this.audioObject.audio.clip     = tSounds[0];
             this.audioObject.audio.Play();
@@ -174,7 +174,7 @@ public class TickerControlV2 : MonoBehaviour
         else
         {
             String              tGriefState = this.griefControl.GetGriefState();
-            AudioClip[]         tSounds     = (AudioClip[]) this.audioFeed[tGriefState];
+            AudioClip[]         tSounds     = this.audioFeed[tGriefState];
             int                 tSoundIndex = tSounds.Length;
             tSoundIndex                     = UnityEngine.Random.Range(0, tSoundIndex);
 
@@ -183,7 +183,7 @@ public class TickerControlV2 : MonoBehaviour
             delay                           = 30;
         }
 
-        yield return (UnityEngine.WaitForSeconds) new UnityEngine.WaitForSeconds(delay);
+        yield return new UnityEngine.WaitForSeconds(delay);
 
         this.playClip           = true;
     }

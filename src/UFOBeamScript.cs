@@ -15,7 +15,7 @@ public class UFOBeamScript : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator Start()
     {
         UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
-        UnityEngine.Vector3 down = ((-1)*transform.up);
+        UnityEngine.Vector3 down = -transform.up;
 
         if (UnityEngine.Physics.Raycast(transform.position, down, out hit))
         {
@@ -23,7 +23,7 @@ public class UFOBeamScript : UnityEngine.MonoBehaviour
             newRings = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(origRings, hit.point, UnityEngine.Quaternion.identity);
 
             //Find the particle system
-            upRingsParticles = (UnityEngine.ParticleSystem)((UnityEngine.Component)newRings.transform.FindChild("ParticleEffect_BeamRings")).GetComponent(typeof(UnityEngine.ParticleSystem));
+            upRingsParticles = (UnityEngine.ParticleSystem)newRings.transform.FindChild("ParticleEffect_BeamRings").GetComponent(typeof(UnityEngine.ParticleSystem));
 
             //beam starts
             beamVolumeParticles.enableEmission = true;

@@ -40,7 +40,7 @@ public class UFOLaserRotation : MonoBehaviour
 
         // Degrees are added per frame, not per second, so the turn rate follows the frame rate;
         // Range(2, 4) on ints gives 2 or 3.
-        float newAngle = (this.transform.eulerAngles.y + ((1 * this.rotateDir) * this.rotateSpeed));
+        float newAngle = (this.transform.eulerAngles.y + (this.rotateDir * this.rotateSpeed));
         UnityEngine.Vector3 angles = this.transform.eulerAngles;
         angles.y = newAngle;
         this.transform.eulerAngles = angles;

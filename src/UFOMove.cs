@@ -10,7 +10,7 @@ public class UFOMove : MonoBehaviour
 		{
 			// Moves toward negative z at 2.7 units per second. It stops once z reaches -6, but the
 			// last frame's step can overshoot.
-			if(((Transform)gameObject.GetComponent(typeof(Transform))).position.z > -6)
+			if(transform.position.z > -6)
 			{
 				transform.Translate(0,0,Time.deltaTime * -2.7f);
 			}

@@ -13,7 +13,6 @@ public class characterControl : MonoBehaviour
 
     public virtual void Update()
     {
-        bool                    isControlable   = true;
         CharacterController     controller      = (CharacterController) this.GetComponent(typeof(CharacterController));
         // Input is read only on the ground, so the speed in the air stays as it was at takeoff.
         if (controller.isGrounded)
@@ -28,8 +27,7 @@ public class characterControl : MonoBehaviour
         // down.
         this.moveDirection.y = (this.moveDirection.y - (this.gravity * Time.deltaTime));
 
-        // The double negation reduces to controlable == true.
-        if (!(this.controlable != isControlable))
+        if (this.controlable)
         {
             controller.Move((this.moveDirection * Time.deltaTime));
             // The Horizontal axis both strafes in moveDirection and turns the body.
