@@ -44,8 +44,4 @@ public class Blur : MonoBehaviour
             this.gameObject.renderer.material.color = fadeColor;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

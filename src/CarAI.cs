@@ -238,8 +238,4 @@ public class CarAI : UnityEngine.MonoBehaviour
     public virtual void OnDestroy()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -122,7 +122,4 @@ public class Control : MonoBehaviour
         camera.cullingMask |= 1 << LayerMask.NameToLayer("Startscreen");
         canEscape = false;
     }
-    public virtual void Main()
-    {
-    }
 }

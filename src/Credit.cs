@@ -7,10 +7,6 @@ using UnityEngine;
 [Serializable]
 public class Credit : MonoBehaviour
 {
-    public Credit()
-    {
-    }
-
     public bool hasFinished = default;
     public GUIStyle lyricsStyle = default;
     public GUIStyle thanksStyle = default;
@@ -50,8 +46,5 @@ public class Credit : MonoBehaviour
             GUI.Box(new Rect(Screen.width * 0.05F, Screen.height * 0.05F, Screen.width * 0.45F, Screen.height * 0.9F), "<b>Stompster's Lament</b>\n" + "Stompster didn't want to be a monster, but no matter how much he tries he's always a monster." + "\n\nStompster, a result of atomic warfare, just wants someone to care, and the world to be fair. But he's" + "\n\nStompster, where's there even ground when you weigh 10 million pounds and your voice shakes the ground? Oh..." + "\n\nOh I know, it's not easy being a dino. Oh I know, it's not easy to be all alone." + "\n\nOh I know, I know, I know I know.", lyricsStyle);
             GUI.Box(new Rect(Screen.width * 0.5F, Screen.height * 0.05F, Screen.width * 0.45F, Screen.height * 0.9F), "Thanks for Playing!", thanksStyle);
         }
-    }
-    public virtual void Main()
-    {
     }
 }

@@ -8,11 +8,6 @@ public class FollowMonster : UnityEngine.MonoBehaviour
 {
 	public UnityEngine.GameObject Monster;
 
-	public FollowMonster()
-	{
-	}
-
-
 	public virtual void Start()
 	{
 		transform.rotation = UnityEngine.GameObject.Find("Stompster_NewWalk").transform.rotation;

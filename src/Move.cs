@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class Move : MonoBehaviour
 {
-    public Move()
-    {
-    }
-
     public bool isMove = default;
     /// <summary>
     /// Moves along x at 1.5 and along z at -3 units per second, in local space, while isMove is
@@ -17,8 +13,5 @@ public class Move : MonoBehaviour
     {
         if (isMove)
             transform.Translate(Time.deltaTime * 1.5F, 0f, Time.deltaTime * -3);
-    }
-    public virtual void Main()
-    {
     }
 }

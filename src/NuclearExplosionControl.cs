@@ -26,8 +26,4 @@ public class NuclearExplosionControl : MonoBehaviour
     {
         ((UnityEngine.SphereCollider)this.transform.GetComponent(typeof(UnityEngine.SphereCollider))).radius = (((this.currentTime / (this.timeToExplode / 5)) * 50));
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -36,8 +36,4 @@ public class OverloadControl : MonoBehaviour
         if (c.transform.tag == "Spaceship")
             ((SpaceshipControl)c.transform.parent.GetComponent(typeof(SpaceshipControl))).DestroyShip();
     }
-
-    public virtual void Main()
-    {
-    }
 }

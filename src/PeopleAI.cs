@@ -113,8 +113,4 @@ public class PeopleAI : UnityEngine.MonoBehaviour
 
         UnityEngine.Object.Destroy(this.gameObject);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -77,8 +77,4 @@ public class PointToSpaceshipController : MonoBehaviour
 
         return result;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class Quit : MonoBehaviour
 {
-    public Quit()
-    {
-    }
-
     public Texture2D quitHoverTesture = default;
     public Texture2D quitTesture = default;
     public virtual void OnMouseDown() => Application.Quit();
@@ -67,8 +63,5 @@ public class Quit : MonoBehaviour
             leftInset.x = buttonPosLeft;
             ((GUITexture) gameObject.GetComponent(typeof(GUITexture))).pixelInset = leftInset;
         }
-    }
-    public virtual void Main()
-    {
     }
 }

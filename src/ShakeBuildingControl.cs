@@ -3,11 +3,6 @@ using System;
 [System.Serializable]
 public class ShakeBuildingControl : UnityEngine.MonoBehaviour
 {
-	public ShakeBuildingControl()
-	{
-	}
-
-
 	public virtual void  Start()
 	{
 		// Ignore Raycast keeps the trigger from blocking raycasts during its short life.

@@ -358,8 +358,4 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
     public virtual void Escape()
     {
     }
-
-    public virtual void Main()
-    {
-    }
 }

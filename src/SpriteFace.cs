@@ -16,8 +16,4 @@ public class SpriteFace : MonoBehaviour
     {
         this.transform.LookAt(this.target);
     }
-
-    public virtual void Main()
-    {
-    }
 }

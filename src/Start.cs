@@ -90,8 +90,4 @@ public class Start : MonoBehaviour
 			audio.Play();
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

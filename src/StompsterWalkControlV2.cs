@@ -253,8 +253,4 @@ public class StompsterWalkControlV2 : UnityEngine.MonoBehaviour
         }
         return rayPos;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -247,8 +247,4 @@ public class TickerControlV2 : MonoBehaviour
         // The help button is drawn last, so it stays on top of the tooltip.
         GUI.Box(this.helpButtonRect, string.Empty, this.helpStyle);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -48,8 +48,4 @@ public class UFOBeamScript : UnityEngine.MonoBehaviour
         // Rings are not children of the beam, so they are removed with it here.
         UnityEngine.Object.Destroy(newRings);
     }
-
-    public virtual void Main()
-    {
-    }
 }

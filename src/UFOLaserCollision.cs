@@ -14,8 +14,4 @@ public class UFOLaserCollision : UnityEngine.MonoBehaviour
             ((BuildingStats)other.transform.GetComponent(typeof(BuildingStats))).DestroyBuilding("Spaceship");
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -45,8 +45,4 @@ public class UFOLaserRotation : MonoBehaviour
         angles.y = newAngle;
         this.transform.eulerAngles = angles;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -16,8 +16,4 @@ public class UFOMove : MonoBehaviour
 			}
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -61,8 +61,4 @@ public class cameraMove : MonoBehaviour
         rotationZ.eulerAngles            = anglesZ;
         this.transform.rotation = rotationZ;
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -34,8 +34,4 @@ public class characterControl : MonoBehaviour
             this.transform.Rotate(0, (UnityEngine.Input.GetAxis("Horizontal") * this.turnSpeed * Time.deltaTime), 0);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }
