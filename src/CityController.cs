@@ -267,10 +267,10 @@ public class CityController : UnityEngine.MonoBehaviour
 			UnityEngine.GUI.Box(this.screenRect, string.Empty, this.screenStyle);
 			// Starting minus current citizens plus monster collateral gives the monster's total
 			// damage shown in the panel.
-			int liveCitizens = this.citizens[1] - this.citizens[0];
-			liveCitizens += this.collateralDamage;
+			int stompsterLoss = this.citizens[1] - this.citizens[0];
+			stompsterLoss += this.collateralDamage;
 			int spaceshipLoss = this.spaceshipCasualties + this.spaceshipCollatoralDamage;
-			UnityEngine.GUI.Box(this.citizensRect, string.Empty + liveCitizens, this.citizensStyle);
+			UnityEngine.GUI.Box(this.citizensRect, string.Empty + stompsterLoss, this.citizensStyle);
 			UnityEngine.GUI.Box(this.spaceshipsRect, string.Empty + spaceshipLoss, this.spaceshipsStyle);
 			UnityEngine.GUI.Box(this.screenTitleRect, "Casualties", this.screenTitleStyle);
 		}

@@ -34,47 +34,47 @@ public class Start : MonoBehaviour
 	{
 		// Integer division happens before the float conversion, so 1080 gives 108. The result is
 		// ten times width over height: 1920x1080 gives 1920/108 = 17.78.
-		float idealAspect = Screen.height / 10;
-		float screenAspect = Screen.width;
-		float result = screenAspect / idealAspect;
-		// Both blocks run when result is exactly 1.78; the second block's values then win.
-		if(!(result < 1.78f))
+		float height = Screen.height / 10;
+		float width = Screen.width;
+		float aspectRatio = width / height;
+		// Both blocks run when aspectRatio is exactly 1.78; the second block's values then win.
+		if(!(aspectRatio < 1.78f))
 		{
-			float height = idealAspect * 1.2f;
-			Rect tempTexture = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture.height = height;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture;
-			float width = idealAspect * 4;
-			Rect tempTexture1 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture1.width = width;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture1;
-			float y = Screen.height / -4.7f;
-			Rect tempTexture2 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture2.y = y;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture2;
-			float x = Screen.width / -3.1f;
-			Rect tempTexture3 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture3.x = x;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture3;
+			float buttonHeight = height * 1.2f;
+			Rect heightInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			heightInset.height = buttonHeight;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = heightInset;
+			float buttonWidth = height * 4;
+			Rect widthInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			widthInset.width = buttonWidth;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = widthInset;
+			float buttonPosTop = Screen.height / -4.7f;
+			Rect topInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			topInset.y = buttonPosTop;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = topInset;
+			float buttonPosLeft = Screen.width / -3.1f;
+			Rect leftInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			leftInset.x = buttonPosLeft;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = leftInset;
 		}
-		if(!(result > 1.78f))
+		if(!(aspectRatio > 1.78f))
 		{
-			float width1 = screenAspect * 1.2f;
-			Rect tempTexture4 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture4.width = width1;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture4;
-			float height1 = screenAspect / 4;
-			Rect tempTexture5 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture5.height = height1;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture5;
-			float y1 = Screen.height / -4.7f;
-			Rect tempTexture6 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture6.y = y1;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture6;
-			float x1 = Screen.width / -3.1f;
-			Rect tempTexture7 = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
-			tempTexture7.x = x1;
-			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = tempTexture7;
+			float buttonWidth = width * 1.2f;
+			Rect widthInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			widthInset.width = buttonWidth;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = widthInset;
+			float buttonHeight = width / 4;
+			Rect heightInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			heightInset.height = buttonHeight;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = heightInset;
+			float buttonPosTop = Screen.height / -4.7f;
+			Rect topInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			topInset.y = buttonPosTop;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = topInset;
+			float buttonPosLeft = Screen.width / -3.1f;
+			Rect leftInset = ((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset;
+			leftInset.x = buttonPosLeft;
+			((GUITexture)gameObject.GetComponent(typeof(GUITexture))).pixelInset = leftInset;
 		}
 		if(shouldStop)
 		{
