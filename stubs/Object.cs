@@ -109,7 +109,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public Component GetComponent(string type) => gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
         public Component[] GetComponentsInChildren(Type type) =>
             transform.Subtree().Where(t => t.gameObject.activeInHierarchy)
