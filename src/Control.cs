@@ -8,7 +8,7 @@ using UnityEngine;
 [Serializable]
 public class Control : MonoBehaviour
 {
-    public bool is8Move = default;
+    public bool is8Move;
     public bool canEscape = true;
     /// <summary>
     /// Escape stays disabled while the start screen is shown; Scene1 re-enables it.

@@ -7,9 +7,9 @@ using UnityEngine;
 [Serializable]
 public class Credit : MonoBehaviour
 {
-    public bool hasFinished = default;
-    public GUIStyle lyricsStyle = default;
-    public GUIStyle thanksStyle = default;
+    public bool hasFinished;
+    public GUIStyle lyricsStyle;
+    public GUIStyle thanksStyle;
     public virtual void Start()
     {
         // Resets the time scale so Time.deltaTime is not zero if an earlier scene paused the game.

@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class Move : MonoBehaviour
 {
-    public bool isMove = default;
+    public bool isMove;
     /// <summary>
     /// Moves along x at 1.5 and along z at -3 units per second, in local space, while isMove is
     /// set.

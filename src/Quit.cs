@@ -4,8 +4,8 @@ using UnityEngine;
 [Serializable]
 public class Quit : MonoBehaviour
 {
-    public Texture2D quitHoverTesture = default;
-    public Texture2D quitTesture = default;
+    public Texture2D quitHoverTesture;
+    public Texture2D quitTesture;
     public virtual void OnMouseDown() => Application.Quit();
     public virtual void OnMouseEnter() => guiTexture.texture = quitHoverTesture;
     public virtual void OnMouseExit() => guiTexture.texture = quitTesture;

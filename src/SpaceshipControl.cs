@@ -154,14 +154,11 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
             UnityEngine.Debug.Log("Spaceship has no animator");
         }
 
-        // The state is compared as text, so "4" equals spaceshipState 4.
-        string state = spaceshipState.ToString();
-
-        if (state == "0")
+        if (spaceshipState == 0)
         {
             Wander();
         }
-        else if (state == "1")
+        else if (spaceshipState == 1)
         {
             if (currTarget)
             {
@@ -172,7 +169,7 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
                 spaceshipState = 0;
             }
         }
-        else if (state == "2")
+        else if (spaceshipState == 2)
         {
             if (currTarget)
             {
@@ -185,11 +182,11 @@ public class SpaceshipControl : UnityEngine.MonoBehaviour
                 UnityEngine.Object.Destroy(myBeam);
             }
         }
-        else if (state == "3")
+        else if (spaceshipState == 3)
         {
             return;
         }
-        else if (state == "4")
+        else if (spaceshipState == 4)
         {
             hasDied = true;
             DestroyShip();

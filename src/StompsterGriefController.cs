@@ -108,7 +108,7 @@ public class StompsterGriefController : MonoBehaviour {
 		if(damageCount >= damageThreshold) {
 			// A single hit rated over 30 jumps four states, which the clamp in IncramentState
 			// turns into Fetal.
-			if(damageRating > 30) IncramentState(4);
+			if(damageRating > damageThreshold) IncramentState(4);
 			else IncramentState(1);
 		}
 	}
